@@ -106,7 +106,6 @@ namespace AIS2.CustomTransformations
 		/// </summary>
 		private AIS2.Adapter.Data.Types.AisInt TransformPropertyInternal(AIS2.Adapter.Data.Types.AisInt accountid)
 		{
-			AIS2.Adapter.Data.Types.AisInt output;
 			object retVal = null;
 			// The application name comes from the source entity's parent, so the association
 			// lookup runs in the same application the quotation came from.
@@ -156,8 +155,7 @@ namespace AIS2.CustomTransformations
 			{
 				throw new Exception("MappingException: Account not linked");
 			}
-			output = new AIS2.Adapter.Data.Types.AisInt(System.Convert.ToInt32(retVal));
-			return output;
+			return new AIS2.Adapter.Data.Types.AisInt(System.Convert.ToInt32(retVal));
 		}
 	}
 }
